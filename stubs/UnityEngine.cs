@@ -310,7 +310,8 @@ namespace UnityEngine
             StartAll();
         }
 
-        public static void Frame(float seconds)
+        // Runs one frame; says whether it ended in a scene load.
+        public static bool Frame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
             clock += Time.deltaTime;
@@ -331,12 +332,11 @@ namespace UnityEngine
             objects.RemoveAll(o => doomed.Any(d => Within(o.transform, d.transform)));
             doomed.Clear();
             pressed.Clear();
-            if (pending != null)
-            {
-                var name = pending;
-                pending = null;
+            var name = pending;
+            pending = null;
+            if (name != null)
                 Load(name);
-            }
+            return name != null;
         }
 
         // Runs the routine to its next yield; a WaitForSeconds holds it for that long in scaled time.
