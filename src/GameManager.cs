@@ -53,7 +53,8 @@ public class GameManager : MonoBehaviour {
             
         
 
-        txIndex = PlayerPrefs.GetInt("TextureID");
+        txIndex = PlayerPrefs.GetInt("BusTexture");
+        GameObject.FindGameObjectWithTag("Player").GetComponent<Renderer>().material.mainTexture = carTextures[txIndex];
     }
 
     public void Pause()

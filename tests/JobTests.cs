@@ -40,4 +40,14 @@ public class JobTests
         Assert.False(Shown("LoadingScreen"));
         Assert.Equal(1, Printed("Ad shown: AdMob"));
     }
+
+    [Fact]
+    public void TheChosenPaintIsWornByTheBusInTheLevel()
+    {
+        PlayerPrefs.SetInt("TotalScore", 3000);
+        PlayerPrefs.SetInt("BusTexture", 0);
+        Play("wait 8", "tap PlayButton", "tap Level01Button", "tap NextButton", "tap SelectButton");
+        Assert.Equal("Level01", Application.loadedLevelName);
+        Assert.Equal("RedPaint", GameObject.Find("Bus").GetComponent<Renderer>().material.mainTexture.name);
+    }
 }
