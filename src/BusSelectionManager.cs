@@ -11,7 +11,8 @@ public class BusSelectionManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        
+        // Starts from the stored paint, which Update shows, so the select button follows its lock.
+        currentIndex = PlayerPrefs.GetInt("BusTexture");
     }
 
     // Update is called once per frame

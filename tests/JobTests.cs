@@ -18,6 +18,8 @@ public class JobTests
     public JobTests()
     {
         Console.SetOut(output);
+        // The stored prefs outlast a test; each test starts on the first paint, which is never locked.
+        PlayerPrefs.SetInt("BusTexture", 0);
         Host.Start();
     }
 
@@ -54,7 +56,6 @@ public class JobTests
     public void TheChosenPaintIsWornByTheBusInTheLevel()
     {
         PlayerPrefs.SetInt("TotalScore", 3000);
-        PlayerPrefs.SetInt("BusTexture", 0);
         Play("wait 8", "tap PlayButton", "tap Level01Button", "tap NextButton", "tap SelectButton");
         Assert.Equal("Level01", Application.loadedLevelName);
         Assert.Equal("RedPaint", Paint("Bus"));
@@ -142,6 +143,16 @@ public class JobTests
         for (var step = 0; step < paint; step++)
             Play("tap NextButton");
         Assert.Equal(selectable, Shown("SelectButton"));
+    }
+
+    [Fact]
+    public void AStoredLockedPaintKeepsTheSelectButtonHidden()
+    {
+        PlayerPrefs.SetInt("TotalScore", 0);
+        PlayerPrefs.SetInt("BusTexture", 2);
+        Play("wait 8", "tap PlayButton", "tap Level01Button");
+        Assert.Equal("BluePaint", Paint("BusBody"));
+        Assert.False(Shown("SelectButton"));
     }
 
     [Fact]
