@@ -47,7 +47,7 @@ public class GameManager : MonoBehaviour {
             if (adBool == true)
                 adBool = false;
             ExitConformationPanel.SetActive(true);
-            // Escape opens the exit prompt and freezes play; No undoes both.
+            // Escape opens the exit prompt and freezes play; No closes it and, unless a level panel is open, unfreezes.
             Time.timeScale = 0.0f;
         }
             
@@ -152,7 +152,9 @@ public class GameManager : MonoBehaviour {
     public void No()
     {
         ExitConformationPanel.SetActive(false);
-        Time.timeScale = 1.0f;
+        // Time stays frozen behind a paused or finished level's panel.
+        if (!LevelPausedPanel.activeSelf && !LevelCompletePanel.activeSelf && !LevelOverPanel.activeSelf)
+            Time.timeScale = 1.0f;
         AudioListener.pause = false;
         adBool = true;
     }

@@ -201,6 +201,9 @@ public class JobTests
         Play("tap NoButton");
         Assert.False(Shown("ExitConformationPanel") || AudioListener.pause);
         Assert.Equal(1f, Time.timeScale);
+        Play("tap PauseButton", "key Escape", "tap NoButton");
+        Assert.True(Shown("LevelPausedPanel"));
+        Assert.Equal(0f, Time.timeScale);
         Play("key Escape", "tap YesButton");
         Assert.True(Engine.quit);
         Assert.Equal(1, Printed("Quit"));
