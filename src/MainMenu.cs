@@ -27,15 +27,16 @@ public class MainMenu : MonoBehaviour
     interstitial.LoadAd(request);
 
     adBool = true;
-    mute = false;
+    // The mute outlasts scene loads, so the buttons show the current state.
+    mute = AudioListener.pause;
 
 
     // The sound buttons are found by name while still active, since Find does not return hidden
     // objects.
     soundOnButton = GameObject.Find("SoundOnButton");
     soundOffButton = GameObject.Find("SoundOffButton");
-    soundOnButton.SetActive(true);
-    soundOffButton.SetActive(false);
+    soundOnButton.SetActive(!mute);
+    soundOffButton.SetActive(mute);
     LevelSelectionPanel.SetActive(false);
 
 
@@ -92,6 +93,12 @@ public class MainMenu : MonoBehaviour
             soundOnButton.SetActive(true);
             soundOffButton.SetActive(false);
         }
+    }
+
+    void OnDestroy()
+    {
+        // Each visit to the menu makes its own interstitial; it goes with the menu.
+        interstitial.Destroy();
     }
 
     public void RateUs()

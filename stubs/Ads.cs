@@ -74,6 +74,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) { ad.Ask(); }
         public bool IsLoaded() => ad.Ready;
         public void Show() { ad.Show(); }
+        public void Destroy() { Console.WriteLine("Ad destroyed: AdMob"); }
     }
 }
 

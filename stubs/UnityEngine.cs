@@ -298,9 +298,11 @@ namespace UnityEngine
         // The key is down for the next frame.
         public static void Press(KeyCode key) { pressed.Add(key); }
 
-        // Every object goes, the builder makes the scene's objects, and they start.
+        // Every object goes (the started ones get OnDestroy), the builder makes the scene's objects, and they start.
         public static void Load(string name)
         {
+            foreach (var behaviour in Behaviours().Where(behaviour => behaviour.started))
+                Call(behaviour, "OnDestroy", null);
             objects.Clear();
             routines.Clear();
             Application.loadedLevel = Array.IndexOf(scenes, name);
